@@ -1222,9 +1222,9 @@ namespace RFIDReaderAPI.Models
                 //长度
                 byte[] length = new byte[2];
                 Array.Copy(param, 0, length, 0, length.Length);
-                // The raw length bytes are printed as hex and then parsed as decimal. For example,
-                // 0x0004 becomes "0004" and then 4, while hex digits A-F throw.
-                Length = int.Parse(MyString.ByteToString(length)).ToString();
+                // The raw length bytes are read as a big-endian number. For example, 0x000A
+                // becomes "000A" and then 10.
+                Length = Convert.ToInt32(MyString.ByteToString(length), 16).ToString();
 
                 //ATQ
                 byte[] atq = new byte[2];

@@ -3,7 +3,7 @@ namespace RFIDReaderAPI
     using RFIDReaderAPI.MyConnect;
     using RFIDReaderAPI.MyHelper;
     using RFIDReaderAPI.Protocol;
-    using RFIDReaderAPI.ReaderModel;
+    using RFIDReaderAPI.Models.ReaderModel;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -1,5 +1,6 @@
 using System;
 using RFIDReaderAPI.Models.ReaderModel;
+using RFIDReaderAPI.Models.TagModel;
 
 namespace RFIDReaderAPI.Models.ReaderModel
 {
