@@ -28,7 +28,8 @@ namespace Modbus.Device
             AddCrc(request);
             port.Write(request, 0, request.Length);
 
-            // Address and function code, then the rest of the reply, whose length follows from them.
+            // Address, function code and the byte after them (exception code, byte count or the
+            // address's high byte), then the rest of the reply, whose length follows from those.
             byte[] head = ReadBytes(3);
             int rest = (head[1] & 0x80) != 0 ? 2 : head[1] == 3 ? head[2] + 2 : 5;
             byte[] reply = new byte[3 + rest];
