@@ -248,10 +248,9 @@ namespace RFIDReaderAPI.Models
                         int ramp = Convert.ToInt32(binstr.Substring(62, 2), 2);			//爬坡值
                         if (TagetData != "")
                         {
-                            // This reads hex characters 8-11 of the target data, the 4 characters
-                            // right after the two codes stored by the parser. Shorter target data
-                            // throws here.
-                            int tmpCode = Convert.ToInt32(TagetData.Substring(8, 4), 16);  //传感器码
+                            // The sensor code is the first 4 hex characters of the target data,
+                            // stored by the parser.
+                            int tmpCode = Convert.ToInt32(_RFMicron_SensorCode, 16);  //传感器码
                             // The on-chip RSSI code is empty whenever the target data was shorter
                             // than 8 characters. Convert.ToInt32 on an empty string throws rather
                             // than returning 0.
@@ -1161,9 +1160,8 @@ namespace RFIDReaderAPI.Models
                         index += 1;
                         Phase = param[index];
 
-                        // Integer division runs first, so Phase / 128 is 0 for values below 128
-                        // and 1 otherwise. The stored phase therefore ends up as either 0 or 6.
-                        Phase = (byte)(Phase / 128 * 2 * Math.PI);
+                        // The phase in radians, Phase / 128 * 2π, kept in the byte as whole radians.
+                        Phase = (byte)(Phase / 128.0 * 2 * Math.PI);
 
                         index += 1;
                     }

@@ -47,11 +47,11 @@ namespace RFIDReaderAPI.Tests
         public void Tag6C_GivesSensorTemperaturesRssiAndChip()
         {
             Tag_Model tag = Parse("0004300833B2" + "3400" + "01" + "030004E2824000" + "04000800003E87D0FA1770"
-                + "0500060001000A05DC" + "0B0164000000000000" + "0F01F4800A" + "11B0", 0);
+                + "05000405DC000A" + "0B0164000000000000" + "0F01F4800A" + "11B0", 0);
 
             Assert.Equal("-25", tag.EM_Temperature);
             Assert.Equal("45.00", tag.RFMicron_Temperature);
-            Assert.Equal("0001", tag.RFMicron_SensorCode);
+            Assert.Equal("05DC", tag.RFMicron_SensorCode);
             Assert.Equal("23.08", tag.CAB_Temperature);
             Assert.Equal(-80, tag.RSSI_dB);
             Assert.Equal("RFMicron", tag.ChipType);
@@ -93,13 +93,14 @@ namespace RFIDReaderAPI.Tests
         [Fact]
         public void TagGB_ReadsItsOwnFieldNumbers()
         {
-            Tag_Model tag = Parse("0002ABCD" + "3000" + "03" + "0140" + "030004E2806894" + "0AB5", 2);
+            Tag_Model tag = Parse("0002ABCD" + "3000" + "03" + "0140" + "030004E2806894" + "0940" + "0AB5", 2);
 
             Assert.Equal("GB", tag.TagType);
             Assert.Equal("ABCD", tag.EPC);
             Assert.Equal("3000", tag.PC);
             Assert.Equal(3, tag.ANT_NUM);
             Assert.Equal("E2806894", tag.TID);
+            Assert.Equal(3, tag.Phase);
             Assert.Equal(-75, tag.RSSI_dB);
             Assert.Equal("NXP", tag.ChipType);
         }
