@@ -17,7 +17,7 @@ namespace RFIDReaderAPI
         public static Dictionary<string, string> DIC_RESPONSE_CODE = new Dictionary<string, string>();
         public static string S_EXCPTION = "-3|Parameters error!";
         public static string S_TIMEOUT = "-2|Timeout!";
-        protected static object writeLock = new object();
+        protected object writeLock = new object();
 
         /// <summary>
         /// 0 selects Chinese, and any other value selects English. Because this swaps shared static
@@ -102,9 +102,10 @@ namespace RFIDReaderAPI
         protected string SendParam<T>(T basef, string connID, int timout = 1500) where T : BaseFrame, new()
         {
             string str = S_TIMEOUT;
-            // The lock is shared by all instances, as SendCustomCommand creates a new Base_Option
-            // on every call, so sends and response waits are not interleaved.
-            lock (writeLock)
+            // The lock is the connection itself, as SendCustomCommand creates a new Base_Option on
+            // every call, so sends and response waits on one link are not interleaved.
+            BaseConnect lockConnect;
+            lock (connID != null && RFIDReader.DIC_CONNECT.TryGetValue(connID, out lockConnect) ? lockConnect : writeLock)
             {
                 try
                 {
