@@ -499,12 +499,11 @@ namespace RFIDReaderAPI.Models
                 int index = 0;
 
                 #region EPC
-                UInt16 u16EpcBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                UInt16 u16EpcByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                 index += 2;
-                // The name says bit length, but the value is used as a byte count for the copy,
-                // and the same holds for every length prefix below. A length that runs past the
-                // buffer throws, and the catch rethrows it with the whole frame in hex.
-                byte[] epcBytes = new byte[u16EpcBitLengh];
+                // Every length prefix is a byte count. A length that runs past the buffer throws,
+                // and the catch rethrows it with the whole frame in hex.
+                byte[] epcBytes = new byte[u16EpcByteLength];
                 Array.Copy(param, index, epcBytes, 0, epcBytes.Length);
 
                 EPC = MyString.ByteToString(epcBytes);
@@ -647,9 +646,9 @@ namespace RFIDReaderAPI.Models
                     {
                         index += 1;
 
-                        UInt16 u16TidBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                        UInt16 u16TidByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                         index += 2;
-                        byte[] tidBytes = new byte[u16TidBitLengh];
+                        byte[] tidBytes = new byte[u16TidByteLength];
                         Array.Copy(param, index, tidBytes, 0, tidBytes.Length);
                         TID = MyString.ByteToString(tidBytes);
                         index += tidBytes.Length;
@@ -657,9 +656,9 @@ namespace RFIDReaderAPI.Models
                     else if (param[index] == 0x04)//用户数据
                     {
                         index += 1;
-                        UInt16 u16UserBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                        UInt16 u16UserByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                         index += 2;
-                        byte[] userBytes = new byte[u16UserBitLengh];
+                        byte[] userBytes = new byte[u16UserByteLength];
                         Array.Copy(param, index, userBytes, 0, userBytes.Length);
                         UserData = MyString.ByteToString(userBytes);
                         index += userBytes.Length;
@@ -667,9 +666,9 @@ namespace RFIDReaderAPI.Models
                     else if (param[index] == 0x05)//目标数据
                     {
                         index += 1;
-                        UInt16 u16TargetBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                        UInt16 u16TargetByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                         index += 2;
-                        byte[] targetBytes = new byte[u16TargetBitLengh];
+                        byte[] targetBytes = new byte[u16TargetByteLength];
                         Array.Copy(param, index, targetBytes, 0, targetBytes.Length);
                         TagetData = MyString.ByteToString(targetBytes);
                         // The first 4 hex characters of the target data are the sensor code and
@@ -796,12 +795,12 @@ namespace RFIDReaderAPI.Models
 
                         Array.Copy(param, index, bts, 0, bts.Length);
 
-                        string strCatchCount = MyString.ByteToString(bts);
+                        string strCacheCount = MyString.ByteToString(bts);
 
                         // The 4 bytes are read as a big-endian count through their hex text.
                         // Values above int.MaxValue overflow and throw, and the error surfaces as
                         // a 6C parse error.
-                        this.CacheCount = Convert.ToInt32(strCatchCount, 16);
+                        this.CacheCount = Convert.ToInt32(strCacheCount, 16);
 
                         index += 4;
                     }
@@ -1046,9 +1045,9 @@ namespace RFIDReaderAPI.Models
                 Int32 index = 0;
 
                 #region EPC
-                UInt16 u16EpcBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                UInt16 u16EpcByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                 index += 2;
-                byte[] epcBytes = new byte[u16EpcBitLengh];
+                byte[] epcBytes = new byte[u16EpcByteLength];
                 Array.Copy(param, index, epcBytes, 0, epcBytes.Length);
 
                 EPC = MyString.ByteToString(epcBytes);
@@ -1089,9 +1088,9 @@ namespace RFIDReaderAPI.Models
                     {
                         index += 1;
 
-                        UInt16 u16TidBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                        UInt16 u16TidByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                         index += 2;
-                        byte[] tidBytes = new byte[u16TidBitLengh];
+                        byte[] tidBytes = new byte[u16TidByteLength];
                         Array.Copy(param, index, tidBytes, 0, tidBytes.Length);
                         TID = MyString.ByteToString(tidBytes);
                         index += tidBytes.Length;
@@ -1099,9 +1098,9 @@ namespace RFIDReaderAPI.Models
                     else if (param[index] == 0x04)//用户数据
                     {
                         index += 1;
-                        UInt16 u16UserBitLengh = Helper_Protocol.ReverseBytesToU16(param, index);
+                        UInt16 u16UserByteLength = Helper_Protocol.ReverseBytesToU16(param, index);
                         index += 2;
-                        byte[] userBytes = new byte[u16UserBitLengh];
+                        byte[] userBytes = new byte[u16UserByteLength];
                         Array.Copy(param, index, userBytes, 0, userBytes.Length);
                         UserData = MyString.ByteToString(userBytes);
                         index += userBytes.Length;
@@ -1206,9 +1205,9 @@ namespace RFIDReaderAPI.Models
                 #region SN
                 // The 2-byte big-endian prefix is the serial number's length in bytes. The serial
                 // number fills both EPC and TID.
-                UInt16 LenTemp = GetU16ByBytes(param, 0);
+                UInt16 snLength = GetU16ByBytes(param, 0);
                 index += 2;
-                byte[] snBytes = new byte[LenTemp];
+                byte[] snBytes = new byte[snLength];
                 Array.Copy(param, index, snBytes, 0, snBytes.Length);
 
                 EPC = MyString.ByteToString(snBytes);
@@ -1301,9 +1300,9 @@ namespace RFIDReaderAPI.Models
                 Int32 index = 0;
 
                 #region SN
-                UInt16 LenTemp = GetU16ByBytes(param, 0);
+                UInt16 snLength = GetU16ByBytes(param, 0);
                 index += 2;
-                byte[] snBytes = new byte[LenTemp];
+                byte[] snBytes = new byte[snLength];
                 Array.Copy(param, index, snBytes, 0, snBytes.Length);
 
                 EPC = MyString.ByteToString(snBytes);
