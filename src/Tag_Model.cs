@@ -684,9 +684,7 @@ namespace RFIDReaderAPI.Models
                     else if (param[index] == 0x06)//Bag
                     {
                         index += 1;
-                        string temp = string.Format("{0:X2}", param[index]);
-                        int i32Bag = Convert.ToInt32(temp, 16);//Bag在协议中是用U8表示
-                        Bag = i32Bag.ToString();
+                        Bag = param[index].ToString();//Bag在协议中是用U8表示
                         index += 1;
                     }
                     else if (param[index] == 0x07)//UTCTime
@@ -1108,9 +1106,7 @@ namespace RFIDReaderAPI.Models
                     else if (param[index] == 0x05)//Bag
                     {
                         index += 1;
-                        string temp = string.Format("{0:X2}", param[index]);
-                        int i32Bag = Convert.ToInt32(temp, 16);//Bag在协议中是用U8表示
-                        Bag = i32Bag.ToString();
+                        Bag = param[index].ToString();//Bag在协议中是用U8表示
                         index += 1;
                     }
                     else if (param[index] == 0x06)//UTCTime
@@ -1353,7 +1349,7 @@ namespace RFIDReaderAPI.Models
             int ci_i = Data[0];
             int ci_q = Data[1];
             int i_rssi = Data[2];
-            int q_rssi = Data[3]; ;
+            int q_rssi = Data[3];
             double i_db = 20 * Math.Log10(ci_i) - i_rssi - 33 - 30;
             double q_db = 20 * Math.Log10(ci_q) - q_rssi - 33 - 30;
             i_db = Math.Pow(10, i_db / 20.0);
@@ -1378,11 +1374,9 @@ namespace RFIDReaderAPI.Models
             int mant = (rssi >> 3) & 0x1F;
             int scalefactor = 3;
 
-            double dPower = (Math.Pow((double)2, (double)mant) *
-                (1 + (double)exp / Math.Pow((double)2, (double)scalefactor)));
+            double dPower = Math.Pow(2, mant) * (1 + exp / Math.Pow(2, scalefactor));
             double reading = 20 * Math.Log10(dPower);
-            double temp1 = reading - 105;
-            return temp1;
+            return reading - 105;
         }
 
         /// <summary>
@@ -1396,8 +1390,7 @@ namespace RFIDReaderAPI.Models
             // temp1 = 1000, code2 = 2000, temp2 = 1500 and a sensor code of 1500, the result is
             // (1250 - 800) / 10 = 45.00. Equal codes divide by zero and yield an infinity or NaN
             // string.
-            string temp = (((((double)temp2 - temp1) / ((double)code2 - code1)) * ((double)tmpCode - code1) + temp1 - 800) / 10).ToString("0.00");
-            return temp;
+            return (((((double)temp2 - temp1) / ((double)code2 - code1)) * ((double)tmpCode - code1) + temp1 - 800) / 10).ToString("0.00");
         }
         #endregion
 
