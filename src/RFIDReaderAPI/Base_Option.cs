@@ -47,12 +47,10 @@ namespace RFIDReaderAPI
 
         public byte CheckSlaveAddress(string connID)
         {
-            byte num = 0;
             string[] strArray = connID.Split(new char[] { ':' });
             // This returns the part before the first ':' as a byte. It throws on a non-numeric
             // prefix or on a value above 255.
-            num = byte.Parse(strArray[0]);
-            return num;
+            return byte.Parse(strArray[0]);
         }
 
         /// <summary>
@@ -67,7 +65,7 @@ namespace RFIDReaderAPI
         /// <returns></returns>
         public static string SendCustomCommand(string connID, string param)
         {
-            string str2;
+            string result;
             try
             {
                 var tmpLst = new List<byte>();
@@ -82,13 +80,13 @@ namespace RFIDReaderAPI
                 BaseFrame baseF = new BaseFrame(tmpLst.ToArray());
                 // A hex string that cannot be parsed throws before sending, and the catch returns
                 // "". This is different from the "-2|"/"-3|" strings that SendParam returns.
-                str2 = new Base_Option().SendParam(baseF, connID, 2000);
+                result = new Base_Option().SendParam(baseF, connID, 2000);
             }
             catch (Exception)
             {
-                str2 = "";
+                result = "";
             }
-            return str2;
+            return result;
         }
 
         /// <summary>
@@ -109,7 +107,6 @@ namespace RFIDReaderAPI
             {
                 try
                 {
-                    typeof(T).ToString();
                     BaseConnect connect = RFIDReader.DIC_CONNECT[connID];
                     // On RS-485 the part of connID before the first ':' is the device address. It
                     // is stored on the connection before sending; for example "3:COM1" gives
@@ -161,11 +158,11 @@ namespace RFIDReaderAPI
                             case 3:
                                 {
 
-                                    ushort[] numArray = bc._modbusSlave.ReadHoldingRegisters(basef.SlaveAddress, basef.StartAddress, basef.NumberOfPoints);
+                                    ushort[] registers = bc._modbusSlave.ReadHoldingRegisters(basef.SlaveAddress, basef.StartAddress, basef.NumberOfPoints);
                                     // The registers are turned into a hex string and then back
                                     // into bytes so that basef.Data holds the raw big-endian
                                     // register bytes that GetReturnData parses.
-                                    string hexString = MyString.GetUshortToHexString(numArray);
+                                    string hexString = MyString.GetUshortToHexString(registers);
                                     byte[] data = MyString.StringToByte(hexString);
                                     basef.Data = data;
                                     str = basef.GetReturnData();
@@ -193,10 +190,10 @@ namespace RFIDReaderAPI
                         {
                             case 3:
                                 {
-                                    ushort[] numArray2 = bc._modbusTcp.ReadHoldingRegisters(basef.SlaveAddress, basef.StartAddress, basef.NumberOfPoints);
-                                    string hexString2 = MyString.GetUshortToHexString(numArray2);
-                                    byte[] buffer2 = MyString.StringToByte(hexString2);
-                                    basef.Data = buffer2;
+                                    ushort[] registers = bc._modbusTcp.ReadHoldingRegisters(basef.SlaveAddress, basef.StartAddress, basef.NumberOfPoints);
+                                    string hexString = MyString.GetUshortToHexString(registers);
+                                    byte[] data = MyString.StringToByte(hexString);
+                                    basef.Data = data;
                                     str = basef.GetReturnData();
                                     break;
                                 }
@@ -289,10 +286,10 @@ namespace RFIDReaderAPI
                 return "-2|Timeout Error";
             }
             str = DIC_RESPONSE_CODE["255"];
-            byte[] buffer2 = new byte[] { Convert.ToByte("255") };
-            ushort[] numArray3 = new ushort[buffer2.Length];
-            buffer2.CopyTo(numArray3, 0);
-            ReceiveMessage((byte)basef.FunctionCode, numArray3, bc, basef, true);
+            byte[] codeBytes = new byte[] { 255 };
+            ushort[] codeWords = new ushort[codeBytes.Length];
+            codeBytes.CopyTo(codeWords, 0);
+            ReceiveMessage((byte)basef.FunctionCode, codeWords, bc, basef, true);
             return str;
         }
 
